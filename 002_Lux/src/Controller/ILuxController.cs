@@ -1,0 +1,7 @@
+namespace Umbra.Core
+{
+    public interface ILuxController
+    {
+        void Update(double elapsedSeconds, Lux lux);
+    }
+}
