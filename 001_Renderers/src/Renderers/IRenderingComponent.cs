@@ -1,0 +1,11 @@
+using Umbra.Core;
+
+namespace Umbra
+{
+    public interface IRenderingComponent
+    {
+        bool IsEnabled { get; }
+
+        void Render(double elapsedTime, GameState currentState, GameSettings gameSettings);
+    }
+}
