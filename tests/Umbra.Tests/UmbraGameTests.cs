@@ -25,6 +25,7 @@ namespace Umbra.Tests
         public ScriptedGame Game { get; }
         public Point WindowSize { get; private set; }
         public Color[] Splash { get; private set; }
+        public Color[] FirstMain => Game.FirstMain;
         public Color[] Main { get; private set; }
         public Color[] AfterF1 { get; private set; }
         public Core.Vector2 FirstLuxAtStart { get; private set; }
@@ -104,6 +105,7 @@ namespace Umbra.Tests
             private int frame;
 
             public Color[] Frame { get; private set; }
+            public Color[] FirstMain { get; private set; }
 
             public ScriptedGame(Action<int> step)
             {
@@ -121,6 +123,10 @@ namespace Umbra.Tests
                 base.Draw(gameTime);
                 Frame = new Color[Width * Height];
                 GraphicsDevice.GetBackBufferData(Frame);
+                if (FirstMain == null && gameTime.TotalGameTime.TotalSeconds >= 2)
+                {
+                    FirstMain = Frame;
+                }
             }
         }
     }
@@ -148,6 +154,8 @@ namespace Umbra.Tests
         public void DrawsTheDriftingLuxAfterTheSplash()
         {
             Assert.True(run.Main.Count(c => c.B > 60) > UmbraGameRun.LuxCount);
+            // Each lux is drawn with its own parameters from the first frame on, not the effect's defaults (a white screen).
+            Assert.InRange(run.FirstMain.Count(c => c.B > 60), UmbraGameRun.LuxCount, UmbraGameRun.Width * UmbraGameRun.Height / 2);
             Assert.NotEqual(run.FirstLuxAtStart, run.FirstLuxLater);
         }
 

@@ -44,13 +44,13 @@ namespace Umbra
             {
                 foreach (var pass in basicEffect.CurrentTechnique.Passes)
                 {
-                    pass.Apply();
                     basicEffect.TextureEnabled = true;
                     basicEffect.Texture = luxTexture;
                     basicEffect.DiffuseColor = new Color(new Vector3((float)lux.Offense, (float)lux.Speed, (float)lux.Defense)).ToVector3();
                     basicEffect.World = Matrix.CreateScale(lux.IsAlert ? 10 : 5) * Matrix.CreateTranslation(new Vector3(lux.Position.ToVector2(), 0));
                     basicEffect.View = camera.View;
                     basicEffect.Projection = camera.Projection;
+                    pass.Apply();
 
                     graphicsDevice.Indices = indexBuffer;
                     graphicsDevice.SetVertexBuffer(vertexBuffer);
