@@ -25,7 +25,6 @@ namespace Umbra.Tests
         public ScriptedGame Game { get; }
         public Point WindowSize { get; private set; }
         public Color[] Splash { get; private set; }
-        public Color[] FirstMain => Game.FirstMain;
         public Color[] Main { get; private set; }
         public Color[] AfterF1 { get; private set; }
         public Core.Vector2 FirstLuxAtStart { get; private set; }
@@ -155,7 +154,7 @@ namespace Umbra.Tests
         {
             Assert.True(run.Main.Count(c => c.B > 60) > UmbraGameRun.LuxCount);
             // Each lux is drawn with its own parameters from the first frame on, not the effect's defaults (a white screen).
-            Assert.InRange(run.FirstMain.Count(c => c.B > 60), UmbraGameRun.LuxCount, UmbraGameRun.Width * UmbraGameRun.Height / 2);
+            Assert.InRange(run.Game.FirstMain.Count(c => c.B > 60), UmbraGameRun.LuxCount, UmbraGameRun.Width * UmbraGameRun.Height / 2);
             Assert.NotEqual(run.FirstLuxAtStart, run.FirstLuxLater);
         }
 
