@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Starbound.Input;
 using System;
-using Umbra;
 
 namespace Umbra
 {
@@ -52,7 +51,7 @@ namespace Umbra
 
             var ray = new Ray(nearPoint, direction);
             var zFactor = ray.Position.Z / ray.Direction.Z;
-            return new Vector2((float)(ray.Position.X + ray.Direction.X * zFactor), (float)(ray.Position.Y + ray.Direction.Y * zFactor));
+            return new Vector2(ray.Position.X + ray.Direction.X * zFactor, ray.Position.Y + ray.Direction.Y * zFactor);
         }
 
         private void MouseWheelMoved(object sender, MouseWheelEventArgs e)

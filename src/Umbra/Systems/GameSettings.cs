@@ -155,7 +155,7 @@ namespace Umbra
 
         public GameSettingsDTO ToDTO()
         {
-            var dto = new GameSettingsDTO
+            return new GameSettingsDTO
             {
                 WindowWidth = WindowWidth,
                 WindowHeight = WindowHeight,
@@ -164,8 +164,6 @@ namespace Umbra
                 ShowHelp = ShowHelp,
                 LuxCount = LuxCount
             };
-
-            return dto;
         }
     }
 
